@@ -262,8 +262,7 @@ namespace CyraRo
                 errdesc = "(DcsProject) CreatedOn attribute not found : " + node.Name;
                 return false;
             }
-            // A CreatedOn that is not a number gives 1 January 2000 and does not set err, so this
-            // check does not fail on it.
+            // A CreatedOn that is not a number sets err, so this check fails on it.
             this.CreatedOn = ImportExportHelper.ConverToDateTime(on, ref err);
             if (err)
             {

@@ -125,11 +125,10 @@ namespace CyraRo
             long rval = 0;
 
             err = false;
-            // Non-numeric or null text gives 1 January 2000 and leaves err false, so callers
-            // cannot see the failure.
+            // Non-numeric or null text gives 1 January 2000 and sets err.
             if(!Int64.TryParse(value, out rval))
             {
-                err = false;
+                err = true;
                 return new DateTime(2000, 1, 1);
             }
             return DateTime.FromBinary(rval);
