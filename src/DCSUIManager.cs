@@ -495,7 +495,21 @@ namespace CyraRo
         #region Remove
         public void RemoveUiSource(DCSUIData data, bool editable)
         {
-
+            if (data == null) return;
+            // Removed the way AddUiSource adds: live sources by name and source type, editable
+            // sources by Id.
+            if (!editable)
+            {
+                lock (_sources)
+                {
+                    _sources.RemoveAll(d => d.Name == data.Name && d.SourceType == data.SourceType);
+                }
+                return;
+            }
+            lock (_editableSources)
+            {
+                _editableSources.RemoveAll(d => d.Id == data.Id);
+            }
         }
         public void RemoveLayout(DCSUILayout layout)
         {
@@ -901,8 +915,8 @@ namespace CyraRo
         #region Load/Save
         /// <summary>
         /// The order matters: layouts and tabs are reloaded before the element dictionaries are
-        /// cleared and refilled per tab. _images, _connections and the source lists are not cleared
-        /// here, so entries for them from a previous load stay.
+        /// cleared and refilled per tab. _connections and the source lists are not cleared here, so
+        /// entries for them from a previous load stay.
         /// </summary>
         public void LoadUiDataFromDb()
         {
@@ -913,6 +927,7 @@ namespace CyraRo
             LoadDCSUITabs();
             _frames.Clear();
             _labels.Clear();
+            _images.Clear();
             _leds.Clear();
             _textboxs.Clear();
             _checkboxs.Clear();
@@ -922,6 +937,7 @@ namespace CyraRo
             {
                 LoadDCSUIFrames(tab);
                 LoadDCSUILabels(tab);
+                LoadDCSUIImages(tab);
                 LoadDCSUIItemLeds(tab);
                 LoadDCSUIItemTextboxs(tab);
                 LoadDCSUIItemCheckboxs(tab);
@@ -1074,6 +1090,10 @@ namespace CyraRo
 
         private void LoadDCSUIImages(DCSUITab tab)
         {
+            if (tab == null) return;
+            var images = DALNEZODataServiceLibrary.DCSUIDataServices.GetAllImagesForTab(tab);
+            if ((images == null) || (images.Count == 0)) return;
+            _images.Add(tab, images);
         }
 
         public bool SaveUiDataToDb(DCSUILayout layout, bool isUpdate)
@@ -1137,6 +1157,11 @@ namespace CyraRo
                 {
                     var tabguid = imagetab.Key.Id;
                     if (!tabguid.Equals(tab.Id)) continue;
+                    var images = imagetab.Value;
+                    foreach (var image in images)
+                    {
+                        DALNEZODataServiceLibrary.DCSUIDataServices.CreateDCSUIImage(image);
+                    }
                 }
 
                 // save leds for tab
@@ -1200,12 +1225,14 @@ namespace CyraRo
             }
 
             
-            // The reloaded tabs are set on the layout only; they are not added back to _tabs.
+            // The reloaded tabs are set on the layout and added back to _tabs.
             layout.Tabs = DCSUIDataServices.GetAvailableTabsForLayout(layout.Name);
+            _tabs.AddRange(layout.Tabs);
             foreach (var tab in layout.Tabs)
             {
                 LoadDCSUIFrames(tab);
                 LoadDCSUILabels(tab);
+                LoadDCSUIImages(tab);
                 LoadDCSUIItemLeds(tab);
                 LoadDCSUIItemTextboxs(tab);
                 LoadDCSUIItemCheckboxs(tab);
@@ -1277,9 +1304,9 @@ namespace CyraRo
         public AS_StateMachine ReLoadStateMachine()
         {
             if (_currentProject == null) return (null);
-            // The project file is expected at FilePath\ProjectName.xml; the file is read again on
+            // The project file is expected as ProjectName.xml in FilePath; the file is read again on
             // each call, so edits not yet saved are not seen.
-            var filename = _currentProject.FilePath + "\\" + _currentProject.ProjectName + ".xml";
+            var filename = Path.Combine(_currentProject.FilePath, _currentProject.ProjectName + ".xml");
             var project = ReadProjectFile(filename);
             if (project != null)
             {
@@ -1290,7 +1317,7 @@ namespace CyraRo
         public DCSUILayout ReLoadLayout()
         {
             if (_currentProject == null) return (null);
-            var filename = _currentProject.FilePath + "\\" + _currentProject.ProjectName + ".xml";
+            var filename = Path.Combine(_currentProject.FilePath, _currentProject.ProjectName + ".xml");
             var project = ReadProjectFile(filename);
             if (project != null)
             {

@@ -16,6 +16,7 @@ namespace DALNEZODataServiceLibrary
         private static readonly List<DCSUITab> _tabs = new List<DCSUITab>();
         private static readonly List<DCSUIFrame> _frames = new List<DCSUIFrame>();
         private static readonly List<DCSUILabel> _labels = new List<DCSUILabel>();
+        private static readonly List<DCSUIImage> _images = new List<DCSUIImage>();
         private static readonly List<DCSUIItem> _items = new List<DCSUIItem>();
 
         /// <summary>
@@ -99,6 +100,7 @@ namespace DALNEZODataServiceLibrary
             }
             _frames.RemoveAll(frame => frame.TabId == tab.Id);
             _labels.RemoveAll(label => label.TabId == tab.Id);
+            _images.RemoveAll(image => image.TabId == tab.Id);
             _items.RemoveAll(item => item.Tab.Id == tab.Id);
             return _tabs.RemoveAll(stored => stored.Id == tab.Id) > 0;
         }
@@ -117,6 +119,14 @@ namespace DALNEZODataServiceLibrary
         public static Guid CreateDCSUILabel(DCSUILabel label)
         {
             return Store(_labels, label, stored => stored.Id);
+        }
+
+        /// <summary>
+        /// Store an image
+        /// </summary>
+        public static Guid CreateDCSUIImage(DCSUIImage image)
+        {
+            return Store(_images, image, stored => stored.Id);
         }
 
         /// <summary>
@@ -165,6 +175,14 @@ namespace DALNEZODataServiceLibrary
         public static List<DCSUILabel> GetAllLabelsForTab(DCSUITab tab)
         {
             return _labels.Where(label => label.TabId == tab.Id).ToList();
+        }
+
+        /// <summary>
+        /// The stored images of a tab
+        /// </summary>
+        public static List<DCSUIImage> GetAllImagesForTab(DCSUITab tab)
+        {
+            return _images.Where(image => image.TabId == tab.Id).ToList();
         }
 
         /// <summary>
