@@ -128,12 +128,13 @@ namespace CyraRo.Tests
             this.manager.SetCurrentProject(project);
             DCSUITab tab = project.Layout.Tabs[0];
             DCSUIItem[] items = tab.Items.ToArray();
+            DCSUIItemTextBox textbox = (DCSUIItemTextBox)items[1];
 
             this.manager.AddFrameToTab(tab, new DCSUIFrame { TabId = tab.Id });
             this.manager.UpdateLabel(new DCSUILabel { Id = tab.Labels[0].Id, TabId = tab.Id, Text = "Renamed" });
             this.manager.UpdateImage(new DCSUIImage { Id = tab.Images[0].Id, TabId = tab.Id, Width = 70 });
             this.manager.AddLedToTab(new DCSUIItemLed { Tab = tab, Name = "Alarm" });
-            this.manager.UpdateTextbox(new DCSUIItemTextBox { Id = items[1].Id, Tab = tab, ItemOriginX = 40, ItemOriginY = 41, Width = 50, Height = 51 });
+            this.manager.UpdateTextbox(new DCSUIItemTextBox { Id = textbox.Id, Tab = tab, ItemOriginX = 40, ItemOriginY = 41, Width = 50, Height = 51 });
             this.manager.RemoveCheckboxFromTab((DCSUIItemCheckbox)items[2]);
             this.manager.RemoveConnection(tab.Connections[0]);
             Assert.True(this.manager.UpdateLayoutInCurrentProject());
@@ -142,7 +143,7 @@ namespace CyraRo.Tests
             Assert.Equal("Renamed", tab.Labels[0].Text);
             Assert.Equal(70, tab.Images[0].Width);
             Assert.Equal(new[] { "Running", "Alarm", "Speed" }, tab.Items.Select(i => i.Name));
-            Assert.Equal((40, 41, 50, 51), (((DCSUIItemTextBox)items[1]).OriginX, ((DCSUIItemTextBox)items[1]).OriginY, ((DCSUIItemTextBox)items[1]).Width, ((DCSUIItemTextBox)items[1]).Height));
+            Assert.Equal((40, 41, 50, 51), (textbox.OriginX, textbox.OriginY, textbox.Width, textbox.Height));
             Assert.Empty(tab.Connections);
         }
 
