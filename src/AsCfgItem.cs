@@ -153,9 +153,9 @@ namespace CyraRo
             this.Editable = ImportExportHelper.ConvertToBool(edit, ref err);
             if(err)
             {
-                // The helper shown never sets err, so this branch does not run and import still
-                // returns true here.
+                // ConvertToBool does not set err today, so this branch does not run.
                 errdesc = "(AsCfgItem) Bad / invalid value for Editable : '" + edit + "'";
+                return false;
             }
             // DefaultValue may be empty when the attribute is absent; it is stored without
             // checking it against ValueType.
