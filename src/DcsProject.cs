@@ -21,13 +21,14 @@ namespace CyraRo
         /// </summary>
         public DcsProject()
         {
-            // This constructor leaves StateMachine, Layout, ProjectName and FilePath null; Load
-            // relies on ImportXML to fill the names.
+            // This constructor leaves StateMachine, Layout and ProjectName null; Load relies on
+            // ImportXML to fill the names.
             this.CreatedOn = DateTime.Now;
             this.UpdatedOn = DateTime.Now;
             this.CreatedBy = Environment.UserName;
             this.Comments = string.Empty;
             this.CellId = string.Empty;
+            this.FilePath = string.Empty;
             this.ConfigurationItems = new  AsCfgItemCollection();
 			this.SystemSnapshot = new AsSystemSnapshot();
         }
@@ -47,6 +48,7 @@ namespace CyraRo
             this.LayoutName = ProjectName;
             this.Comments = string.Empty;
             this.CellId = string.Empty;
+            this.FilePath = string.Empty;
             this.StateMachine = new AS_StateMachine(this.StateMachineName, name, name, new List<AS_State>());
             this.Layout = new DCSUILayout(this.LayoutName);
             this.ConfigurationItems = new AsCfgItemCollection();
@@ -69,6 +71,7 @@ namespace CyraRo
             this.LayoutName = ProjectName;
             // Comments start as the cell id here, while the other constructors set them empty.
             this.Comments = cellId;
+            this.FilePath = string.Empty;
             // The state machine takes CellId in both of the places the one-argument constructor
             // passes the project name.
             this.StateMachine = new AS_StateMachine(this.StateMachineName, CellId, CellId, new List<AS_State>());
@@ -467,8 +470,8 @@ namespace CyraRo
             // Comments
             tnode = doc.CreateElement("Comments");
             node.AppendChild(tnode);
-            // Comments and FilePath are trimmed, so they must not be null here; FilePath is null
-            // unless set or loaded.
+            // Comments and FilePath are trimmed, so they must not be null here; the constructors
+            // set both.
             tnode.InnerText = Comments.Trim();
 
             // FilePath

@@ -69,7 +69,7 @@ namespace CyraRo.Tests
             string file = Path.Combine(this.dir, "Empty.xml");
             string errdesc = "";
 
-            Assert.True(DcsProject.Save(file, new DcsProject("Empty") { FilePath = this.dir }));
+            Assert.True(DcsProject.Save(file, new DcsProject("Empty")));
             DcsProject loaded = DcsProject.Load(file, ref errdesc);
 
             Assert.Equal(("Empty", "Empty"), (loaded.Layout.Name, loaded.StateMachine.Name));
