@@ -575,16 +575,19 @@ namespace CyraRo
             }
 
             // Load the document
-            reader = new StreamReader(filename);
             try
             {
+                reader = new StreamReader(filename);
                 doc = reader.ReadToEnd();
             }
             catch
             {
                 // Was there any errors
-                reader.Close();
-                reader.Dispose();
+                if (reader != null)
+                {
+                    reader.Close();
+                    reader.Dispose();
+                }
                 errdesc = "Unable to parse XML : unable to load file";
                 return null;
             }

@@ -94,10 +94,12 @@ namespace CyraRo.Tests
         }
 
         [Fact]
-        public void MissingLayoutFileGivesNoLayout()
+        public void MissingFileGivesNoProjectOrLayout()
         {
             string errdesc = "";
 
+            Assert.Null(DcsProject.Load(Path.Combine(this.dir, "None.xml"), ref errdesc));
+            Assert.Equal("Unable to parse XML : unable to load file", errdesc);
             Assert.Null(DCSUIComponent.ImportExportHelper.ImportXmlFromFile(Path.Combine(this.dir, "None.xml"), ref errdesc));
             Assert.StartsWith("Unable to parse XML : ", errdesc);
         }
