@@ -1403,8 +1403,8 @@ namespace CyraRo
 
                 var items = tab.Items;
                 var leds = new List<DCSUIItemLed>();
-                var textbox = new List<DCSUIItemTextBox>();
-                var checkbox = new List<DCSUIItemCheckbox>();
+                var textboxs = new List<DCSUIItemTextBox>();
+                var checkboxs = new List<DCSUIItemCheckbox>();
                 foreach (var item in items)
                 {
                     if (item is DCSUIItemLed)
@@ -1426,7 +1426,7 @@ namespace CyraRo
                     else if (item is DCSUIItemTextBox)
                     {
                         var textboxitem = item as DCSUIItemTextBox;
-                        textbox.Add(textboxitem);
+                        textboxs.Add(textboxitem);
                         var uidata = textboxitem.UIData;
                         if (uidata != null)
                         {
@@ -1478,7 +1478,7 @@ namespace CyraRo
                     else if (item is DCSUIItemCheckbox)
                     {
                         var checkboxitem = item as DCSUIItemCheckbox;
-                        checkbox.Add(checkboxitem);
+                        checkboxs.Add(checkboxitem);
                         var uidata = checkboxitem.UIData;
                         if (uidata != null)
                         {
@@ -1513,8 +1513,8 @@ namespace CyraRo
                 // Every tab gets an entry in each dictionary even when empty, so later Add...ToTab
                 // calls find the existing list instead of adding a new key.
                 _leds.Add(tab, leds);
-                _textboxs.Add(tab, textbox);
-                _checkboxs.Add(tab, checkbox);
+                _textboxs.Add(tab, textboxs);
+                _checkboxs.Add(tab, checkboxs);
             }
             return (true);
         }
@@ -1667,17 +1667,17 @@ namespace CyraRo
                 var path = Path.GetDirectoryName(filename);
                 var file = Path.GetFileNameWithoutExtension(filename);
                 string error = "";
-                var layoutx = DCSUIComponent.ImportExportHelper.ImportXmlFromFile(filename, ref error);
-                if (layoutx == null)
+                var layout = DCSUIComponent.ImportExportHelper.ImportXmlFromFile(filename, ref error);
+                if (layout == null)
                 {
                     // A file that imports as null gives a new empty layout named after the file.
-                    layoutx = new DCSUILayout(file);
+                    layout = new DCSUILayout(file);
                 }
-                var project = new DcsProject(file){Layout = layoutx, FilePath = path};
+                var project = new DcsProject(file){Layout = layout, FilePath = path};
                 // Reading a layout file also makes a new current project around it. This replaces
                 // all in-memory layout data through SetLayoutInUiManager.
                 SetCurrentProject(project);
-                return (layoutx);
+                return (layout);
             }
             catch (Exception)
             {
