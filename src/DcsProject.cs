@@ -182,7 +182,7 @@ namespace CyraRo
             DCSUILayout lo = null;
             AS_StateMachine sm = null;
 			AsSystemSnapshot ss = null;
-            AsCfgItemCollection ni = null;
+            AsCfgItemCollection cl = null;
             bool err = false;
             // Cleared first so a caller never sees a message left from an earlier call when this
             // returns true.
@@ -391,12 +391,12 @@ namespace CyraRo
                 if ((chNode.Name == "ConfigList") && (chNode.InnerXml != ""))
                 {
                     // List of Config Items
-                    ni = new AsCfgItemCollection();
-                    if (!ni.ImportXML(chNode, ref errdesc))
+                    cl = new AsCfgItemCollection();
+                    if (!cl.ImportXML(chNode, ref errdesc))
                     {
                         return false;
                     }
-                    this.ConfigurationItems = ni;
+                    this.ConfigurationItems = cl;
                 }
                 // Move on
                 chNode = chNode.NextSibling;
@@ -417,7 +417,7 @@ namespace CyraRo
             DCSUILayout lo = null;
             AS_StateMachine sm = null;
 			AsSystemSnapshot ss = null;
-            AsCfgItemCollection ss2 = null;
+            AsCfgItemCollection cl = null;
 
             // Create My Node
             node = doc.CreateElement("SupervisorProject");
@@ -514,13 +514,13 @@ namespace CyraRo
             // Configuration Items
             if (this.ConfigurationItems == null)
             {
-                ss2 = new AsCfgItemCollection();
+                cl = new AsCfgItemCollection();
             }
             else
             {
-                ss2 = this.ConfigurationItems;
+                cl = this.ConfigurationItems;
             }
-            tnode = ss2.ExportXML(doc);
+            tnode = cl.ExportXML(doc);
             if (tnode != null)
             {
                 node.AppendChild(tnode);
